@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TextureContainer : MonoBehaviour
+{
+    public Texture2D texture;
+}
