@@ -1282,17 +1282,18 @@ public class SaveLoadController : MonoBehaviour
         GO_Clothes.SetActive(true);
 
 		// faceAent + shoes + shirt + neckless
+		// The draw order applies to the slot whose preview GO_Clothes belongs to.
+		int iSlot = System.Array.IndexOf(iCategory == 1 ? GO_DataFaceAdorment : iCategory == 5 ? GO_DataShirt : GO_DataAccNecklace, GO_Clothes);
+
 		if (iCategory == 1)
 		{
 			if (sCode.Substring(5, 1) == "D")
 			{
-				// This reorders the preview of the selected slot, not the slot at GO_Clothes, so a
-				// preview filled for another slot still changes the order in the selected one.
-				GO_DataFaceAdorment[iSlotSelected].transform.SetSiblingIndex(GO_DataBody[iSlotSelected].transform.GetSiblingIndex() + 1);
+				GO_DataFaceAdorment[iSlot].transform.SetSiblingIndex(GO_DataBody[iSlot].transform.GetSiblingIndex() + 1);
 			}
 			else
 			{
-				GO_DataFaceAdorment[iSlotSelected].transform.SetSiblingIndex(GO_DataSocks[iSlotSelected].transform.GetSiblingIndex() - 1);
+				GO_DataFaceAdorment[iSlot].transform.SetSiblingIndex(GO_DataSocks[iSlot].transform.GetSiblingIndex() - 1);
 			}
 		}
 
@@ -1300,11 +1301,11 @@ public class SaveLoadController : MonoBehaviour
 		{
 			if (sCode.Substring(5, 1) == "D")
 			{
-				GO_DataShirt[iSlotSelected].transform.SetSiblingIndex(GO_DataShoes[iSlotSelected].transform.GetSiblingIndex() + 1);
+				GO_DataShirt[iSlot].transform.SetSiblingIndex(GO_DataShoes[iSlot].transform.GetSiblingIndex() + 1);
 			}
 			else
 			{
-				GO_DataShirt[iSlotSelected].transform.SetSiblingIndex(GO_DataOnepiece[iSlotSelected].transform.GetSiblingIndex() - 1);
+				GO_DataShirt[iSlot].transform.SetSiblingIndex(GO_DataOnepiece[iSlot].transform.GetSiblingIndex() - 1);
 			}
 		}
 
@@ -1312,11 +1313,11 @@ public class SaveLoadController : MonoBehaviour
 		{
 			if (sCode.Substring(5, 1) == "D")
 			{
-				GO_DataAccNecklace[iSlotSelected].transform.SetSiblingIndex(GO_DataOnepiece[iSlotSelected].transform.GetSiblingIndex() + 1);
+				GO_DataAccNecklace[iSlot].transform.SetSiblingIndex(GO_DataOnepiece[iSlot].transform.GetSiblingIndex() + 1);
 			}
 			else
 			{
-				GO_DataAccNecklace[iSlotSelected].transform.SetSiblingIndex(GO_DataHairFront[iSlotSelected].transform.GetSiblingIndex() - 1);
+				GO_DataAccNecklace[iSlot].transform.SetSiblingIndex(GO_DataHairFront[iSlot].transform.GetSiblingIndex() - 1);
 			}
 		}
 	}
