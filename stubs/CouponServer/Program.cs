@@ -19,7 +19,7 @@ app.MapGet("/api/UseCoupon.php", (HttpRequest request) =>
     return Results.Json(answer);
 });
 
-Console.WriteLine("[coupon] ready");
+app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine("[coupon] ready"));
 app.Run();
 
 object Answer(string key, string coupon, string id)
