@@ -10,7 +10,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         private int iValue;
         public static implicit operator ObscuredInt(int value) => new ObscuredInt { iValue = value };
         public static implicit operator int(ObscuredInt value) => value.iValue;
-        public override string ToString() => iValue.ToString();
     }
 
     public struct ObscuredFloat
@@ -18,7 +17,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         private float fValue;
         public static implicit operator ObscuredFloat(float value) => new ObscuredFloat { fValue = value };
         public static implicit operator float(ObscuredFloat value) => value.fValue;
-        public override string ToString() => fValue.ToString();
     }
 
     public struct ObscuredBool
@@ -26,7 +24,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         private bool bValue;
         public static implicit operator ObscuredBool(bool value) => new ObscuredBool { bValue = value };
         public static implicit operator bool(ObscuredBool value) => value.bValue;
-        public override string ToString() => bValue.ToString();
     }
 
     public struct ObscuredString
@@ -34,7 +31,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         private string sValue;
         public static implicit operator ObscuredString(string value) => new ObscuredString { sValue = value };
         public static implicit operator string(ObscuredString value) => value.sValue;
-        public override string ToString() => sValue;
     }
 
     public static class ObscuredPrefs
