@@ -209,12 +209,17 @@ public class GameController : MonoBehaviour
     {
         for (int i = 16; i <= 18; ++i)
         {
-            foreach (GameObject GO_Item in GetList(i))
-            {
-                Destroy(GO_Item);
-            }
-            GetList(i).Clear();
+            DestroyItems(i);
         }
+    }
+
+    private void DestroyItems(int iParam)
+    {
+        foreach (GameObject GO_Item in GetList(iParam))
+        {
+            Destroy(GO_Item);
+        }
+        GetList(iParam).Clear();
     }
 
     public int GetMaxItemCount()
@@ -267,11 +272,7 @@ public class GameController : MonoBehaviour
 
         SC_Sounds.PlayDelete();
 
-        foreach (GameObject GO_Item in GetList(iCategory))
-        {
-            Destroy(GO_Item);
-        }
-        GetList(iCategory).Clear();
+        DestroyItems(iCategory);
     }
 
     public bool GetSaveLoad()
