@@ -23,7 +23,7 @@ public static class Program
         Start(sScene);
         string sLine;
         while (!Engine.bQuit && (sLine = input.ReadLine()) != null) Execute(sLine);
-        if (!Engine.bQuit) PlayerPrefs.Save();
+        if (!Engine.bQuit) Engine.Pause(true);
     }
 
     public static void Start(string sScene)

@@ -15,6 +15,7 @@ public class TakeAndSendScreenshotFromScript : MonoBehaviour
 
     void VSSHARE_OnScreenshotTaken(Texture2D tex)
     {
+        VSSHARE.OnScreenshotTaken -= VSSHARE_OnScreenshotTaken;
         VSSHARE.DOShareScreenshot(VSSHARE.self.customShareText, ShareType.Native);
     }
 }

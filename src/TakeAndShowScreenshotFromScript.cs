@@ -14,6 +14,7 @@ public class TakeAndShowScreenshotFromScript : MonoBehaviour
 
     void VSSHARE_OnScreenshotTaken(Texture2D tex)
     {
+        VSSHARE.OnScreenshotTaken -= VSSHARE_OnScreenshotTaken;
         VSSHARE.DOOpenScreenshotButton();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -151,6 +152,15 @@ public class GameTests
     }
 
     [Fact]
+    public void LeavingTheGameSavesTheVolumeThroughThePauseHandler()
+    {
+        Play.Start();
+        Program.Run("01.Intro", new StringReader("click Start\nclick Play\nclick TutorialClose\nclick Setting\nset MusicVolume 0.25\n"));
+        Play.Game("en-US", Play.Home);
+        Assert.Equal(0.25f, Play.Get<AudioSource>("Singleton").volume);
+    }
+
+    [Fact]
     public void TutorialOpensOnTheFirstGameOnlyAndWalksSixPages()
     {
         Play.Start("01.Intro", "ja-JP");
@@ -181,8 +191,9 @@ public class GameTests
     public void ShareAndScreenshotHandTheScreenshotOn()
     {
         Play.Game();
-        Assert.Contains("[share] Native \"YOUR TEXT HERE\" with the screenshot 720x1280", Play.Do("click Share"));
-        Assert.Contains("[share] screenshot shown 720x1280", Play.Do("click Screenshot"));
+        string[] Shares(string s) => s.Split('\n').Where(l => l.StartsWith("[share]")).Select(l => l.TrimEnd('\r')).ToArray();
+        Assert.Equal(new[] { "[share] Native \"YOUR TEXT HERE\" with the screenshot 720x1280" }, Shares(Play.Do("click Share")));
+        Assert.Equal(new[] { "[share] screenshot shown 720x1280" }, Shares(Play.Do("click Screenshot")));
     }
 
     [Fact]
