@@ -184,7 +184,7 @@ public class InfoController : MonoBehaviour
     {
         this.SC_Sounds.PlayClick();
 
-        this.GO_Window.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.InBack).SetUpdate(true);
+        this.GO_Window.transform.DOScale(Vector3.zero, 0.4f).SetEase(Ease.InBack).SetUpdate(true);
 
         this.GO_Window.GetComponent<Image>().DOFade(0f, 0.4f).SetEase(Ease.Linear).OnComplete(CallbackShowOff).SetUpdate(true);
         Debug.Log("123123123");

@@ -91,6 +91,11 @@ public class ReviewController : MonoBehaviour
 
 		S_Singleton.SetShowReviewPopup(false);
 
+		// The close tweens leave the window shrunk and faded out, so both are set back for the next open.
+		GO_Window.transform.localScale = Vector3.one;
+		Image imgWindow = GO_Window.GetComponent<Image>();
+		imgWindow.color = new Color(imgWindow.color.r, imgWindow.color.g, imgWindow.color.b, 1.0f);
+
 		// Disabling the window triggers OnDisable, which opens the store when bReview is set.
 		GO_Window.SetActive(false);
 	}

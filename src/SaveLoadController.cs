@@ -369,42 +369,47 @@ public class SaveLoadController : MonoBehaviour
 
     public void DeleteData()
     {
-        int iParam = 0;
+        // The slot deleted is the current data slot, the one Save and Load act on. Its preview is
+        // cleared only while its page is shown.
+        int iParam = iCurrentData;
 
-        GO_DataHairBack[iSlotSelected].SetActive(false);
-        GO_DataFaceAdorment[iSlotSelected].SetActive(false);        
-        GO_DataShirt[iSlotSelected].SetActive(false);        
-        GO_DataPants[iSlotSelected].SetActive(false);        
-        GO_DataOnepiece[iSlotSelected].SetActive(false);        
-        GO_DataPose[iSlotSelected].SetActive(false);        
-        GO_DataSocks[iSlotSelected].SetActive(false);        
-        GO_DataShoes[iSlotSelected].SetActive(false);        
-        GO_DataAccGlass[iSlotSelected].SetActive(false);        
-        GO_DataAccHairband[iSlotSelected].SetActive(false);        
-        GO_DataAccNecklace[iSlotSelected].SetActive(false);        
-        GO_DataAccEarring[iSlotSelected].SetActive(false);        
-        GO_DataAccBag[iSlotSelected].SetActive(false);       
-
-        // The emptied preview goes back to the default face and front hair, the same look LoadSlot
-        // gives an empty slot.
-        LoadClothes(GO_DataFace[iSlotSelected], 0, "A0000"); 
-        LoadClothes(GO_DataHairFront[iSlotSelected], 2, "C0000"); 
-
-        if(iSlotSelected == 0)
+        if(iCurrentData == iSlot1 || iCurrentData == iSlot2 || iCurrentData == iSlot3)
         {
-            iParam = iSlot1;
-        }
-        else if(iSlotSelected == 1)
-        {
-            iParam = iSlot2;
-        }
-        else if(iSlotSelected == 2)
-        {
-            iParam = iSlot3;
+            GO_DataHairBack[iSlotSelected].SetActive(false);
+            GO_DataFaceAdorment[iSlotSelected].SetActive(false);        
+            GO_DataShirt[iSlotSelected].SetActive(false);        
+            GO_DataPants[iSlotSelected].SetActive(false);        
+            GO_DataOnepiece[iSlotSelected].SetActive(false);        
+            GO_DataPose[iSlotSelected].SetActive(false);        
+            GO_DataSocks[iSlotSelected].SetActive(false);        
+            GO_DataShoes[iSlotSelected].SetActive(false);        
+            GO_DataAccGlass[iSlotSelected].SetActive(false);        
+            GO_DataAccHairband[iSlotSelected].SetActive(false);        
+            GO_DataAccNecklace[iSlotSelected].SetActive(false);        
+            GO_DataAccEarring[iSlotSelected].SetActive(false);        
+            GO_DataAccBag[iSlotSelected].SetActive(false);       
+
+            // The emptied preview goes back to the default face and front hair, the same look LoadSlot
+            // gives an empty slot.
+            LoadClothes(GO_DataFace[iSlotSelected], 0, "A0000"); 
+            LoadClothes(GO_DataHairFront[iSlotSelected], 2, "C0000"); 
+
+            if(iSlotSelected == 0)
+            {
+                iParam = iSlot1;
+            }
+            else if(iSlotSelected == 1)
+            {
+                iParam = iSlot2;
+            }
+            else if(iSlotSelected == 2)
+            {
+                iParam = iSlot3;
+            }
         }
 
-		// The slot's index comes from its column on the current page. The slot is marked free both
-		// in memory and in stored prefs, and the prefs are written out at once.
+		// The slot is marked free both in memory and in stored prefs, and the prefs are written out
+		// at once.
 		sSaveData[iParam] = "empty";
 
 		ObscuredPrefs.SetString("SaveData" + iParam, "empty");
@@ -794,8 +799,12 @@ public class SaveLoadController : MonoBehaviour
         S_Singleton.SetCurrentData(iCurrentData);
 
         // This reloads the preview from the string just stored, so it shows what was actually
-        // saved and replaces SD_Data with the deserialized copy.
-        LoadSlot(iSlotSelected, iCurrentData);
+        // saved and replaces SD_Data with the deserialized copy. The slot's column is redrawn only
+        // while its page is shown.
+        if(iCurrentData == iSlot1 || iCurrentData == iSlot2 || iCurrentData == iSlot3)
+        {
+            LoadSlot(iSlotSelected, iCurrentData);
+        }
     }
 
     public void OnClickLoad()

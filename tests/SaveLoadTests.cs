@@ -62,6 +62,22 @@ public class SaveLoadTests
     }
 
     [Fact]
+    public void SaveAndDeleteAfterPagingActOnTheCurrentSlotAndLeaveTheShownPageAlone()
+    {
+        Play.Game();
+        Play.Do("click Category5", "click F0000D", "click SaveLoad", "click Save", "click SaveLoadExit", "click Category5", "click F0010U",
+            "click SaveLoad", "click Next", "click Save", "click Overwrite");
+        Assert.Null(Play.Find("Shirt0"));
+        Play.Do("click Before");
+        Assert.Equal("F0010U", Play.Sprite("Shirt0"));
+
+        Play.Do("click Next", "click Slot0", "click Save", "click Before", "click DeleteData", "click DeleteSave");
+        Assert.Equal("F0010U", Play.Find("Shirt0")?.GetComponent<Image>().sprite.name);
+        Play.Do("click Next");
+        Assert.Null(Play.Find("Shirt0"));
+    }
+
+    [Fact]
     public void PagesStopAtBothEndsAndExitOrEscapeCloseTheScreen()
     {
         Play.Game();

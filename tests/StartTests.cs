@@ -84,7 +84,9 @@ public class StartTests
     public void ReviewCloseAndEscapeCloseOnlyThePopup()
     {
         Play.Start("00.Notice");
-        string s = Play.Do("click Review", "click ReviewClose", "click Review", "key Escape");
+        string s = Play.Do("click Review", "click ReviewClose", "click Review");
+        Assert.Equal((Vector3.one, 1f), (Play.Find("ReviewWindow").transform.localScale, Play.Get<Image>("ReviewWindow").color.a));
+        s += Play.Do("key Escape");
         Assert.DoesNotContain("[url]", s);
         Assert.False(Engine.bQuit);
         Assert.Null(Play.Find("ReviewWindow"));
