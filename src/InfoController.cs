@@ -210,7 +210,7 @@ public class InfoController : MonoBehaviour
 
         // The language value picks the text: 2 gives Korean, 1 gives Japanese, and any other value
         // uses the last branch.
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "앞머리, 표정, 배경은 제거할 수 없습니다.";
@@ -244,7 +244,7 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 2)
         {
             if (iLanguage == 2)
@@ -305,7 +305,7 @@ public class InfoController : MonoBehaviour
         // This value is what OnDisable reads to decide between Init and Exit.
         this.iWarning = iParam;
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 0)
         {
             if (iLanguage == 2)
@@ -373,7 +373,7 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "아이템 개수가 최대입니다.\n\n" + iMaxCount.ToString();
@@ -409,7 +409,7 @@ public class InfoController : MonoBehaviour
 
 
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 0)
         {
             if (iLanguage == 2)
@@ -473,7 +473,7 @@ public class InfoController : MonoBehaviour
         this.GO_ButtonCancel.SetActive(true);
 
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "데이터를 삭제하겠습니까?";
@@ -510,7 +510,7 @@ public class InfoController : MonoBehaviour
         this.GO_ButtonOverwrite.SetActive(true);
 
         this.GO_ButtonCancel.SetActive(true);
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "저장된 데이터가 있습니다.\n덮어쓰겠습니까?";
@@ -574,7 +574,7 @@ public class InfoController : MonoBehaviour
         this.GO_ButtonOkay.SetActive(true);
 
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "저장된 데이터가 없습니다.";
@@ -608,7 +608,7 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "이미 구매한 상품입니다.";
@@ -643,7 +643,7 @@ public class InfoController : MonoBehaviour
 
 
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iLanguage == 2)
         {
             this.Txt_Info.text = "구매 실패하였습니다.\n\n" + sReason;
@@ -677,7 +677,7 @@ public class InfoController : MonoBehaviour
         this.GO_ButtonOkay.SetActive(true);
 
 
-        int iLanguage = (int)this.S_Singleton.GetLanguage();
+        int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 0)
         {
             if (iLanguage == 2)
@@ -759,11 +759,11 @@ public class InfoController : MonoBehaviour
                 break;
         }
 
-        if ((int)this.S_Singleton.GetLanguage() == 2)
+        if (this.S_Singleton.GetLanguage() == 2)
         {
             this.Txt_Info.text = "의류들과 아이템들이 추가되었습니다.";
         }
-        else if ((int)this.S_Singleton.GetLanguage() == 1)
+        else if (this.S_Singleton.GetLanguage() == 1)
         {
             this.Txt_Info.text = "服やアイテムが追加されました。";
         }
@@ -787,11 +787,11 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        if ((int)this.S_Singleton.GetLanguage() == 2)
+        if (this.S_Singleton.GetLanguage() == 2)
         {
             this.Txt_Info.text = "네트워크 오류가 발생했습니다.\n\n인터넷 연결 확인 후 다시 시도해 주세요.";
         }
-        else if ((int)this.S_Singleton.GetLanguage() == 1)
+        else if (this.S_Singleton.GetLanguage() == 1)
         {
             this.Txt_Info.text = "ネットワークえらーが発生しました。\n\nネットワーク接続を確認のうえ、再び試してください。";
         }
@@ -825,11 +825,11 @@ public class InfoController : MonoBehaviour
         {
             // Code -303 shows the "added" text and grants content through SetInApp(0, 0).
             case 0:
-                if ((int)this.S_Singleton.GetLanguage() == 2)
+                if (this.S_Singleton.GetLanguage() == 2)
                 {
                     this.Txt_Info.text = "의류들과 아이템들이 추가되었습니다.";
                 }
-                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == 1)
                 {
                     this.Txt_Info.text = "服やアイテムが追加されました。";
                 }
@@ -841,11 +841,11 @@ public class InfoController : MonoBehaviour
                 this.IAP_Controller.SetInApp(0, 0);
                 break;
             case 1:
-                if ((int)this.S_Singleton.GetLanguage() == 2)
+                if (this.S_Singleton.GetLanguage() == 2)
                 {
                     this.Txt_Info.text = "쿠폰을 이미 사용했습니다.";
                 }
-                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == 1)
                 {
                     this.Txt_Info.text = "クーポン使用済みです。";
                 }
@@ -855,11 +855,11 @@ public class InfoController : MonoBehaviour
                 }
                 break;
             case 2:
-                if ((int)this.S_Singleton.GetLanguage() == 2)
+                if (this.S_Singleton.GetLanguage() == 2)
                 {
                     this.Txt_Info.text = "쿠폰 사용 불가 상태입니다.";
                 }
-                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == 1)
                 {
                     this.Txt_Info.text = "クーポン使用不可状態です。";
                 }
@@ -869,11 +869,11 @@ public class InfoController : MonoBehaviour
                 }
                 break;
             case 3:
-                if ((int)this.S_Singleton.GetLanguage() == 2)
+                if (this.S_Singleton.GetLanguage() == 2)
                 {
                     this.Txt_Info.text = "쿠폰 사용 기간이 아닙니다.";
                 }
-                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == 1)
                 {
                     this.Txt_Info.text = "クーポン使用期間ではありません。";
                 }
@@ -888,11 +888,11 @@ public class InfoController : MonoBehaviour
                 switch (iParam + 102)
                 {
                     case 0:
-                        if ((int)this.S_Singleton.GetLanguage() == 2)
+                        if (this.S_Singleton.GetLanguage() == 2)
                         {
                             this.Txt_Info.text = "'id'가 전송되지 않았습니다.";
                         }
-                        else if ((int)this.S_Singleton.GetLanguage() == 1)
+                        else if (this.S_Singleton.GetLanguage() == 1)
                         {
                             this.Txt_Info.text = "「ID」が転送されませんでした。";
                         }
@@ -902,11 +902,11 @@ public class InfoController : MonoBehaviour
                         }
                         break;
                     case 1:
-                        if ((int)this.S_Singleton.GetLanguage() == 2)
+                        if (this.S_Singleton.GetLanguage() == 2)
                         {
                             this.Txt_Info.text = "'coupon'이 전송되지 않았습니다.";
                         }
-                        else if ((int)this.S_Singleton.GetLanguage() == 1)
+                        else if (this.S_Singleton.GetLanguage() == 1)
                         {
                             this.Txt_Info.text = "「COUPON」が転送されませんでした。";
                         }
@@ -916,11 +916,11 @@ public class InfoController : MonoBehaviour
                         }
                         break;
                     case 2:
-                        if ((int)this.S_Singleton.GetLanguage() == 2)
+                        if (this.S_Singleton.GetLanguage() == 2)
                         {
                             this.Txt_Info.text = "'key'가 전송되지 않았습니다.";
                         }
-                        else if ((int)this.S_Singleton.GetLanguage() == 1)
+                        else if (this.S_Singleton.GetLanguage() == 1)
                         {
                             this.Txt_Info.text = "「KEY」が転送されませんでした。";
                         }
@@ -936,11 +936,11 @@ public class InfoController : MonoBehaviour
                         switch (iParam)
                         {
                             case -201:
-                                if ((int)this.S_Singleton.GetLanguage() == 2)
+                                if (this.S_Singleton.GetLanguage() == 2)
                                 {
                                     this.Txt_Info.text = "존재하지 않는 쿠폰입니다.";
                                 }
-                                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                                else if (this.S_Singleton.GetLanguage() == 1)
                                 {
                                     this.Txt_Info.text = "存在しないクーポンです。";
                                 }
@@ -950,11 +950,11 @@ public class InfoController : MonoBehaviour
                                 }
                                 break;
                             case -200:
-                                if ((int)this.S_Singleton.GetLanguage() == 2)
+                                if (this.S_Singleton.GetLanguage() == 2)
                                 {
                                     this.Txt_Info.text = "존재하지 않는 API KEY입니다.";
                                 }
-                                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                                else if (this.S_Singleton.GetLanguage() == 1)
                                 {
                                     this.Txt_Info.text = "存在しないAPI KEYです。";
                                 }
@@ -964,11 +964,11 @@ public class InfoController : MonoBehaviour
                                 }
                                 break;
                             default:
-                                if ((int)this.S_Singleton.GetLanguage() == 2)
+                                if (this.S_Singleton.GetLanguage() == 2)
                                 {
                                     this.Txt_Info.text = "알 수 없는 오류입니다.\n\n인터넷 연결 확인 후 다시 시도해 주세요.";
                                 }
-                                else if ((int)this.S_Singleton.GetLanguage() == 1)
+                                else if (this.S_Singleton.GetLanguage() == 1)
                                 {
                                     this.Txt_Info.text = "不明なエラーです。\n\nネットワークな接続を確認して、再度お試しください。";
                                 }

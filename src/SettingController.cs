@@ -73,7 +73,7 @@ public class SettingController : MonoBehaviour
 
     void Update()
     {
-        if((bool)S_Singleton.GetShowSettingPopup() && !(bool)S_Singleton.GetShowInfoPopup() && Input.GetKeyDown(KeyCode.Escape))
+        if(S_Singleton.GetShowSettingPopup() && !S_Singleton.GetShowInfoPopup() && Input.GetKeyDown(KeyCode.Escape))
         {
             OnClickClose();
         }
@@ -81,20 +81,20 @@ public class SettingController : MonoBehaviour
 
     void LoadConfig()
     {
-        fMusicVolume = (float)S_Singleton.GetMusicVolume();
+        fMusicVolume = S_Singleton.GetMusicVolume();
         S_MusicVolume.value = fMusicVolume;
 
-        fSoundVolume = (float)S_Singleton.GetSoundVolume();
+        fSoundVolume = S_Singleton.GetSoundVolume();
         S_SoundVolume.value = fSoundVolume;
 
-        D_Language.value = (int)S_Singleton.GetLanguage();
+        D_Language.value = S_Singleton.GetLanguage();
 
         SetLanguage();
     }
 
     void SetLanguage()
     {
-        int iLanguage = (int)S_Singleton.GetLanguage();
+        int iLanguage = S_Singleton.GetLanguage();
 
         if(iLanguage == (int)Language.Korea)
         {
@@ -259,8 +259,6 @@ public class SettingController : MonoBehaviour
 
     string GetRandomString(int sizeOfRandomString)
     {
-        int count = UnityEngine.Random.Range(0, 10);
-
         string characters = null;
 
         for(int i = 0; i < sizeOfRandomString; i++)

@@ -98,29 +98,29 @@ public class Singleton : MonoBehaviour
             iDisplayRate = 2;
         }
 
-        fMusicVolume = (ObscuredFloat)ObscuredPrefs.GetFloat("MusicVolume", 1f);
-        fSoundVolume = (ObscuredFloat)ObscuredPrefs.GetFloat("SoundVolume", 1f);
+        fMusicVolume = ObscuredPrefs.GetFloat("MusicVolume", 1f);
+        fSoundVolume = ObscuredPrefs.GetFloat("SoundVolume", 1f);
 
         // 먼저 국가 체크를 하여 한국, 일본어권이면 각 언어 버전으로 아니면 영어로 세팅
         string sCountry = Application.systemLanguage.ToString();
 
         if(sCountry.Equals("Korean"))
         {
-            iLanguage = (ObscuredInt)ObscuredPrefs.GetInt("Language", (int)Language.Korea);
+            iLanguage = ObscuredPrefs.GetInt("Language", (int)Language.Korea);
         }
         else if(sCountry.Equals("Japanese"))
         {
-            iLanguage = (ObscuredInt)ObscuredPrefs.GetInt("Language", (int)Language.Japan);
+            iLanguage = ObscuredPrefs.GetInt("Language", (int)Language.Japan);
         }
         else
         {
-            iLanguage = (ObscuredInt)ObscuredPrefs.GetInt("Language", (int)Language.Other);
+            iLanguage = ObscuredPrefs.GetInt("Language", (int)Language.Other);
         }
 
-        iCurrentData = (ObscuredInt)ObscuredPrefs.GetInt("CurrentData", (int)GameType.None);
+        iCurrentData = ObscuredPrefs.GetInt("CurrentData", (int)GameType.None);
         bNoAds = (ObscuredBool)ObscuredPrefs.GetBool("NoAds", false);
-        bTutorial = (ObscuredBool)ObscuredPrefs.GetBool("Tutorial", true);
-        sGameID = (ObscuredString)ObscuredPrefs.GetString("GameID", "guest");
+        bTutorial = ObscuredPrefs.GetBool("Tutorial", true);
+        sGameID = ObscuredPrefs.GetString("GameID", "guest");
 
         bShowInAppPopup = false;
         bShowSettingPopup = false;
@@ -245,7 +245,7 @@ public class Singleton : MonoBehaviour
     {
         bTutorial = bParam;
 
-        ObscuredPrefs.SetBool("Tutorial", (bool)bTutorial);
+        ObscuredPrefs.SetBool("Tutorial", bTutorial);
         ObscuredPrefs.Save();
     }
 
