@@ -208,14 +208,14 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        // The language value picks the text: 2 gives Korean, 1 gives Japanese, and any other value
+        // The language picks the text: Korean and Japanese have their own, and any other language
         // uses the last branch.
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "앞머리, 표정, 배경은 제거할 수 없습니다.";
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "前髪、表情、背景は削除できません。";
         }
@@ -247,11 +247,11 @@ public class InfoController : MonoBehaviour
         int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 2)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "앞머리, 표정, 배경은 제거할 수 없습니다.";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "前髪、表情、背景は削除できません。";
             }
@@ -262,11 +262,11 @@ public class InfoController : MonoBehaviour
         }
         if (iParam == 3)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "앞머리, 표정, 배경은 제거할 수 없습니다.";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "前髪、表情、背景は削除できません。";
             }
@@ -308,11 +308,11 @@ public class InfoController : MonoBehaviour
         int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 0)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "저장되지 않은 데이터는 모두 삭제됩니다.\n초기화 하겠습니까?";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "セーブしてないデータは全て削除されます。\n初期化しますか？";
             }
@@ -323,11 +323,11 @@ public class InfoController : MonoBehaviour
         }
         else if (iParam == 1)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "저장되지 않은 데이터는 모두 삭제됩니다.\n게임을 종료하겠습니까?";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "セーブしてないデータは全て削除されます。\nゲームを終了しますか？";
             }
@@ -338,11 +338,11 @@ public class InfoController : MonoBehaviour
         }
         else if (iParam == 2)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "저장되지 않은 데이터는 모두 삭제됩니다.\n초기화 하겠습니까?";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "セーブしてないデータは全て削除されます。\n初期化しますか？";
             }
@@ -374,11 +374,11 @@ public class InfoController : MonoBehaviour
         this.GO_ButtonOkay.SetActive(true);
 
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "아이템 개수가 최대입니다.\n\n" + iMaxCount.ToString();
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "アイテムの数が最大です。\n\n" + iMaxCount.ToString();
         }
@@ -412,11 +412,11 @@ public class InfoController : MonoBehaviour
         int iLanguage = this.S_Singleton.GetLanguage();
         if (iParam == 0)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "모든 기타 아이템들을 삭제하겠습니까?";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "すべてのその他のアイテムを削除しますか？";
             }
@@ -427,11 +427,11 @@ public class InfoController : MonoBehaviour
         }
         else if (iParam == 1)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "모든 말풍선을 삭제하겠습니까?";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "すべての吹き出しを削除しますか？";
             }
@@ -442,11 +442,11 @@ public class InfoController : MonoBehaviour
         }
         else if (iParam == 2)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "모든 글자를 삭제하겠습니까?";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "すべての文字を削除しますか？";
             }
@@ -474,11 +474,11 @@ public class InfoController : MonoBehaviour
 
 
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "데이터를 삭제하겠습니까?";
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "データを削除しますか？";
         }
@@ -511,11 +511,11 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonCancel.SetActive(true);
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "저장된 데이터가 있습니다.\n덮어쓰겠습니까?";
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "セーブされているデータがあります。\n上書きしますか？";
         }
@@ -575,11 +575,11 @@ public class InfoController : MonoBehaviour
 
 
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "저장된 데이터가 없습니다.";
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "セーブされているデータがありません。";
         }
@@ -609,11 +609,11 @@ public class InfoController : MonoBehaviour
         this.GO_ButtonOkay.SetActive(true);
 
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "이미 구매한 상품입니다.";
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "既に購入した商品です。";
         }
@@ -644,11 +644,11 @@ public class InfoController : MonoBehaviour
 
 
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iLanguage == 2)
+        if (iLanguage == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "구매 실패하였습니다.\n\n" + sReason;
         }
-        else if (iLanguage == 1)
+        else if (iLanguage == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "購入に失敗しました。\n\n" + sReason;
         }
@@ -659,8 +659,8 @@ public class InfoController : MonoBehaviour
     }
 
     /// <summary>
-    /// iParam 0 is the coupon length message and 1 is the no-connection message. Other values keep
-    /// the previous text.
+    /// CouponInput.INPUT is the coupon length message and INTERNET the no-connection message. Other
+    /// values keep the previous text.
     /// </summary>
     public void CouponInputFail(int iParam)
     {
@@ -678,13 +678,13 @@ public class InfoController : MonoBehaviour
 
 
         int iLanguage = this.S_Singleton.GetLanguage();
-        if (iParam == 0)
+        if (iParam == (int)CouponInput.INPUT)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "쿠폰 글자수는 10 개 입니다.";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "クーポンの文字数は１０文字です。";
             }
@@ -693,13 +693,13 @@ public class InfoController : MonoBehaviour
                 this.Txt_Info.text = "优惠券的数量是10.";
             }
         }
-        else if (iParam == 1)
+        else if (iParam == (int)CouponInput.INTERNET)
         {
-            if (iLanguage == 2)
+            if (iLanguage == eLanguageType.KOREAN)
             {
                 this.Txt_Info.text = "인터넷에 연결되어 있지 않습니다.";
             }
-            else if (iLanguage == 1)
+            else if (iLanguage == eLanguageType.JAPANESE)
             {
                 this.Txt_Info.text = "ネットワークに接続されていません。";
             }
@@ -730,40 +730,40 @@ public class InfoController : MonoBehaviour
 
 
 
-        // Cases 2 and 5 each make two calls, with first arguments 1 and 2 and the same second
-        // argument.
+        // SHRIMP and EXTENDED_Next each make two calls, with first arguments 1 and 2 and the same
+        // second argument.
         switch (iCoupon)
         {
-            case 0:
+            case (int)CouponItem.MEAT:
                 this.IAP_Controller.SetInApp(0, 0);
                 break;
-            case 1:
+            case (int)CouponItem.SALMON:
                 this.IAP_Controller.SetInApp(4, 1);
                 break;
-            case 2:
+            case (int)CouponItem.SHRIMP:
                 this.IAP_Controller.SetInApp(1, 0);
                 this.IAP_Controller.SetInApp(2, 0);
                 break;
-            case 3:
+            case (int)CouponItem.LARD:
                 this.IAP_Controller.SetInApp(0, 1);
                 break;
-            case 4:
+            case (int)CouponItem.EXTENDED:
                 this.IAP_Controller.SetInApp(4, 2);
                 break;
-            case 5:
+            case (int)CouponItem.EXTENDED_Next:
                 this.IAP_Controller.SetInApp(1, 1);
                 this.IAP_Controller.SetInApp(2, 1);
                 break;
-            case 6:
+            case (int)CouponItem.HOTPOT_INGREDIENT:
                 this.IAP_Controller.SetInApp(4, 3);
                 break;
         }
 
-        if (this.S_Singleton.GetLanguage() == 2)
+        if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "의류들과 아이템들이 추가되었습니다.";
         }
-        else if (this.S_Singleton.GetLanguage() == 1)
+        else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "服やアイテムが追加されました。";
         }
@@ -787,11 +787,11 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        if (this.S_Singleton.GetLanguage() == 2)
+        if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
         {
             this.Txt_Info.text = "네트워크 오류가 발생했습니다.\n\n인터넷 연결 확인 후 다시 시도해 주세요.";
         }
-        else if (this.S_Singleton.GetLanguage() == 1)
+        else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
         {
             this.Txt_Info.text = "ネットワークえらーが発生しました。\n\nネットワーク接続を確認のうえ、再び試してください。";
         }
@@ -819,17 +819,16 @@ public class InfoController : MonoBehaviour
 
         this.GO_ButtonOkay.SetActive(true);
 
-        // Adding 303 maps -303 to case 0, -302 to 1, -301 to 2 and -300 to 3. Any other code falls
-        // to the next stage.
-        switch (iParam + 303)
+        // The first stage takes -303 to -300. Any other code falls to the next stage.
+        switch (iParam)
         {
             // Code -303 shows the "added" text and grants content through SetInApp(0, 0).
-            case 0:
-                if (this.S_Singleton.GetLanguage() == 2)
+            case -303:
+                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                 {
                     this.Txt_Info.text = "의류들과 아이템들이 추가되었습니다.";
                 }
-                else if (this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                 {
                     this.Txt_Info.text = "服やアイテムが追加されました。";
                 }
@@ -840,12 +839,12 @@ public class InfoController : MonoBehaviour
 
                 this.IAP_Controller.SetInApp(0, 0);
                 break;
-            case 1:
-                if (this.S_Singleton.GetLanguage() == 2)
+            case -302:
+                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                 {
                     this.Txt_Info.text = "쿠폰을 이미 사용했습니다.";
                 }
-                else if (this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                 {
                     this.Txt_Info.text = "クーポン使用済みです。";
                 }
@@ -854,12 +853,12 @@ public class InfoController : MonoBehaviour
                     this.Txt_Info.text = "This coupon is already used.";
                 }
                 break;
-            case 2:
-                if (this.S_Singleton.GetLanguage() == 2)
+            case -301:
+                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                 {
                     this.Txt_Info.text = "쿠폰 사용 불가 상태입니다.";
                 }
-                else if (this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                 {
                     this.Txt_Info.text = "クーポン使用不可状態です。";
                 }
@@ -868,12 +867,12 @@ public class InfoController : MonoBehaviour
                     this.Txt_Info.text = "This coupon is not available.";
                 }
                 break;
-            case 3:
-                if (this.S_Singleton.GetLanguage() == 2)
+            case -300:
+                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                 {
                     this.Txt_Info.text = "쿠폰 사용 기간이 아닙니다.";
                 }
-                else if (this.S_Singleton.GetLanguage() == 1)
+                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                 {
                     this.Txt_Info.text = "クーポン使用期間ではありません。";
                 }
@@ -883,16 +882,15 @@ public class InfoController : MonoBehaviour
                 }
                 break;
             default:
-                // Adding 102 maps -102 to case 0 (id not sent), -101 to 1 (coupon not sent) and
-                // -100 to 2 (key not sent).
-                switch (iParam + 102)
+                // -102 means the id was not sent, -101 the coupon and -100 the key.
+                switch (iParam)
                 {
-                    case 0:
-                        if (this.S_Singleton.GetLanguage() == 2)
+                    case -102:
+                        if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                         {
                             this.Txt_Info.text = "'id'가 전송되지 않았습니다.";
                         }
-                        else if (this.S_Singleton.GetLanguage() == 1)
+                        else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                         {
                             this.Txt_Info.text = "「ID」が転送されませんでした。";
                         }
@@ -901,12 +899,12 @@ public class InfoController : MonoBehaviour
                             this.Txt_Info.text = "'id' was not sent.";
                         }
                         break;
-                    case 1:
-                        if (this.S_Singleton.GetLanguage() == 2)
+                    case -101:
+                        if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                         {
                             this.Txt_Info.text = "'coupon'이 전송되지 않았습니다.";
                         }
-                        else if (this.S_Singleton.GetLanguage() == 1)
+                        else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                         {
                             this.Txt_Info.text = "「COUPON」が転送されませんでした。";
                         }
@@ -915,12 +913,12 @@ public class InfoController : MonoBehaviour
                             this.Txt_Info.text = "'coupon' was not sent.";
                         }
                         break;
-                    case 2:
-                        if (this.S_Singleton.GetLanguage() == 2)
+                    case -100:
+                        if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                         {
                             this.Txt_Info.text = "'key'가 전송되지 않았습니다.";
                         }
-                        else if (this.S_Singleton.GetLanguage() == 1)
+                        else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                         {
                             this.Txt_Info.text = "「KEY」が転送されませんでした。";
                         }
@@ -930,17 +928,16 @@ public class InfoController : MonoBehaviour
                         }
                         break;
                     default:
-                        // The last stage compares the raw code. -201 means no such coupon, -200
-                        // means no such API key, and every other value, including positive ones,
-                        // gets the generic message.
+                        // The last stage: -201 means no such coupon, -200 no such API key, and
+                        // every other value, including positive ones, gets the generic message.
                         switch (iParam)
                         {
                             case -201:
-                                if (this.S_Singleton.GetLanguage() == 2)
+                                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                                 {
                                     this.Txt_Info.text = "존재하지 않는 쿠폰입니다.";
                                 }
-                                else if (this.S_Singleton.GetLanguage() == 1)
+                                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                                 {
                                     this.Txt_Info.text = "存在しないクーポンです。";
                                 }
@@ -950,11 +947,11 @@ public class InfoController : MonoBehaviour
                                 }
                                 break;
                             case -200:
-                                if (this.S_Singleton.GetLanguage() == 2)
+                                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                                 {
                                     this.Txt_Info.text = "존재하지 않는 API KEY입니다.";
                                 }
-                                else if (this.S_Singleton.GetLanguage() == 1)
+                                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                                 {
                                     this.Txt_Info.text = "存在しないAPI KEYです。";
                                 }
@@ -964,11 +961,11 @@ public class InfoController : MonoBehaviour
                                 }
                                 break;
                             default:
-                                if (this.S_Singleton.GetLanguage() == 2)
+                                if (this.S_Singleton.GetLanguage() == eLanguageType.KOREAN)
                                 {
                                     this.Txt_Info.text = "알 수 없는 오류입니다.\n\n인터넷 연결 확인 후 다시 시도해 주세요.";
                                 }
-                                else if (this.S_Singleton.GetLanguage() == 1)
+                                else if (this.S_Singleton.GetLanguage() == eLanguageType.JAPANESE)
                                 {
                                     this.Txt_Info.text = "不明なエラーです。\n\nネットワークな接続を確認して、再度お試しください。";
                                 }
