@@ -299,9 +299,9 @@ public class SaveLoadController : MonoBehaviour
         GO_DataUnselected[iSlotSelected].SetActive(true);
 
         ++iCurrentPage;
-        iSlot1 = iSlot1 + 3;
-        iSlot2 = iSlot2 + 3;
-        iSlot3 = iSlot3 + 3;
+        iSlot1 = iSlot1 + iSlotMax;
+        iSlot2 = iSlot2 + iSlotMax;
+        iSlot3 = iSlot3 + iSlotMax;
 
         if(iCurrentData == iSlot1 || iCurrentData == iSlot2 || iCurrentData == iSlot3)
         {
@@ -335,9 +335,9 @@ public class SaveLoadController : MonoBehaviour
         GO_DataUnselected[iSlotSelected].SetActive(true);
 
         --iCurrentPage;
-        iSlot1 = iSlot1 - 3;
-        iSlot2 = iSlot2 - 3;
-        iSlot3 = iSlot3 - 3;
+        iSlot1 = iSlot1 - iSlotMax;
+        iSlot2 = iSlot2 - iSlotMax;
+        iSlot3 = iSlot3 - iSlotMax;
 
         if(iCurrentData == iSlot1 || iCurrentData == iSlot2 || iCurrentData == iSlot3)
         {
@@ -371,7 +371,7 @@ public class SaveLoadController : MonoBehaviour
     {
         // The slot deleted is the current data slot, the one Save and Load act on. Its preview is
         // cleared only while its page is shown.
-        int iParam = iCurrentData;
+        int iData = iCurrentData;
 
         if(iCurrentData == iSlot1 || iCurrentData == iSlot2 || iCurrentData == iSlot3)
         {
@@ -396,23 +396,23 @@ public class SaveLoadController : MonoBehaviour
 
             if(iSlotSelected == 0)
             {
-                iParam = iSlot1;
+                iData = iSlot1;
             }
             else if(iSlotSelected == 1)
             {
-                iParam = iSlot2;
+                iData = iSlot2;
             }
             else if(iSlotSelected == 2)
             {
-                iParam = iSlot3;
+                iData = iSlot3;
             }
         }
 
 		// The slot is marked free both in memory and in stored prefs, and the prefs are written out
 		// at once.
-		sSaveData[iParam] = "empty";
+		sSaveData[iData] = "empty";
 
-		ObscuredPrefs.SetString("SaveData" + iParam, "empty");
+		ObscuredPrefs.SetString("SaveData" + iData, "empty");
 		ObscuredPrefs.Save();
     }
 
@@ -1063,32 +1063,32 @@ public class SaveLoadController : MonoBehaviour
 		GC_Controller.LoadMultiItems(iCategory, iItem, iPositionX, iPositionY);  
 	}
 
-    private void LoadSlot(int iParam1, int iParam2)
+    private void LoadSlot(int iSlot, int iData)
     {
         // An empty slot shows only the default face and front hair, with every other piece hidden.
-        if(sSaveData[iParam2] == "empty")
+        if(sSaveData[iData] == "empty")
         {
-            LoadClothes(GO_DataFace[iParam1], 0, "A0000"); 
-            LoadClothes(GO_DataHairFront[iParam1], 2, "C0000"); 
-            GO_DataHairBack[iParam1].SetActive(false);
-            GO_DataFaceAdorment[iParam1].SetActive(false);
-            GO_DataShirt[iParam1].SetActive(false);
-            GO_DataPants[iParam1].SetActive(false);
-            GO_DataOnepiece[iParam1].SetActive(false);
-            GO_DataPose[iParam1].SetActive(false);
-            GO_DataSocks[iParam1].SetActive(false);
-            GO_DataShoes[iParam1].SetActive(false);
-            GO_DataAccGlass[iParam1].SetActive(false);
-            GO_DataAccHairband[iParam1].SetActive(false);
-            GO_DataAccNecklace[iParam1].SetActive(false);
-            GO_DataAccEarring[iParam1].SetActive(false);
-            GO_DataAccBag[iParam1].SetActive(false);                     
+            LoadClothes(GO_DataFace[iSlot], 0, "A0000"); 
+            LoadClothes(GO_DataHairFront[iSlot], 2, "C0000"); 
+            GO_DataHairBack[iSlot].SetActive(false);
+            GO_DataFaceAdorment[iSlot].SetActive(false);
+            GO_DataShirt[iSlot].SetActive(false);
+            GO_DataPants[iSlot].SetActive(false);
+            GO_DataOnepiece[iSlot].SetActive(false);
+            GO_DataPose[iSlot].SetActive(false);
+            GO_DataSocks[iSlot].SetActive(false);
+            GO_DataShoes[iSlot].SetActive(false);
+            GO_DataAccGlass[iSlot].SetActive(false);
+            GO_DataAccHairband[iSlot].SetActive(false);
+            GO_DataAccNecklace[iSlot].SetActive(false);
+            GO_DataAccEarring[iSlot].SetActive(false);
+            GO_DataAccBag[iSlot].SetActive(false);                     
             return;
         }
 
         // loadData
         BinaryFormatter         bFormatter = new BinaryFormatter();
-        MemoryStream            mStream = new MemoryStream(System.Convert.FromBase64String(sSaveData[iParam2]));
+        MemoryStream            mStream = new MemoryStream(System.Convert.FromBase64String(sSaveData[iData]));
 
         bFormatter.Binder = new SaveDataBinder();
 
@@ -1098,132 +1098,132 @@ public class SaveLoadController : MonoBehaviour
 
         // A preview places each piece at the catalogue's default size and position, not at the
         // offsets stored in the save.
-        LoadClothes(GO_DataFace[iParam1], 0, SD_Data.sFace);
+        LoadClothes(GO_DataFace[iSlot], 0, SD_Data.sFace);
         
         if(SD_Data.sFaceAdorment != "none")
         {
-            LoadClothes(GO_DataFaceAdorment[iParam1], 1, SD_Data.sFaceAdorment);
+            LoadClothes(GO_DataFaceAdorment[iSlot], 1, SD_Data.sFaceAdorment);
         }
         else
         {
-            GO_DataFaceAdorment[iParam1].SetActive(false);
+            GO_DataFaceAdorment[iSlot].SetActive(false);
         }
 
-        LoadClothes(GO_DataHairFront[iParam1], 2, SD_Data.sHairFront);
+        LoadClothes(GO_DataHairFront[iSlot], 2, SD_Data.sHairFront);
 
         if(SD_Data.sHairBack != "none")
         {
-            LoadClothes(GO_DataHairBack[iParam1], 3, SD_Data.sHairBack);
+            LoadClothes(GO_DataHairBack[iSlot], 3, SD_Data.sHairBack);
         }
         else
         {
-            GO_DataHairBack[iParam1].SetActive(false);
+            GO_DataHairBack[iSlot].SetActive(false);
         }
 
         if(SD_Data.sOnepiece != "none")
         {
-            LoadClothes(GO_DataOnepiece[iParam1], 4, SD_Data.sOnepiece);
+            LoadClothes(GO_DataOnepiece[iSlot], 4, SD_Data.sOnepiece);
         }
         else
         {
-            GO_DataOnepiece[iParam1].SetActive(false);
+            GO_DataOnepiece[iSlot].SetActive(false);
         }
 
         if(SD_Data.sShirt != "none")
         {
-            LoadClothes(GO_DataShirt[iParam1], 5, SD_Data.sShirt);
+            LoadClothes(GO_DataShirt[iSlot], 5, SD_Data.sShirt);
         }
         else
         {
-            GO_DataShirt[iParam1].SetActive(false);
+            GO_DataShirt[iSlot].SetActive(false);
         }
 
         if(SD_Data.sPants != "none")
         {
             if(SD_Data.sPants.Substring(0, 1) == "G")
             {
-                LoadClothes(GO_DataPants[iParam1], 6, SD_Data.sPants);
+                LoadClothes(GO_DataPants[iSlot], 6, SD_Data.sPants);
             }
             else
             {
-                LoadClothes(GO_DataPants[iParam1], 7, SD_Data.sPants);
+                LoadClothes(GO_DataPants[iSlot], 7, SD_Data.sPants);
             }
         }
         else
         {
-            GO_DataPants[iParam1].SetActive(false);
+            GO_DataPants[iSlot].SetActive(false);
         }
 
         if(SD_Data.sPose != "none")
         {
-            LoadClothes(GO_DataPose[iParam1], 8, SD_Data.sPose);       
+            LoadClothes(GO_DataPose[iSlot], 8, SD_Data.sPose);       
         }
         else
         {
-            GO_DataPose[iParam1].SetActive(false);
+            GO_DataPose[iSlot].SetActive(false);
         }
 
         if(SD_Data.sSocks != "none")
         {
-            LoadClothes(GO_DataSocks[iParam1], 9, SD_Data.sSocks);
+            LoadClothes(GO_DataSocks[iSlot], 9, SD_Data.sSocks);
         }
         else
         {
-            GO_DataSocks[iParam1].SetActive(false);
+            GO_DataSocks[iSlot].SetActive(false);
         }
 
         if(SD_Data.sShoes != "none")
         {
-            LoadClothes(GO_DataShoes[iParam1], 10, SD_Data.sShoes);
+            LoadClothes(GO_DataShoes[iSlot], 10, SD_Data.sShoes);
         }
         else
         {
-            GO_DataShoes[iParam1].SetActive(false);
+            GO_DataShoes[iSlot].SetActive(false);
         }
         
         if(SD_Data.sAccGlass != "none")
         {
-            LoadClothes(GO_DataAccGlass[iParam1], 11, SD_Data.sAccGlass);           
+            LoadClothes(GO_DataAccGlass[iSlot], 11, SD_Data.sAccGlass);           
         }
         else
         {
-            GO_DataAccGlass[iParam1].SetActive(false);
+            GO_DataAccGlass[iSlot].SetActive(false);
         }
 
         if(SD_Data.sAccHairband != "none")
         {
-            LoadClothes(GO_DataAccHairband[iParam1], 12, SD_Data.sAccHairband);         
+            LoadClothes(GO_DataAccHairband[iSlot], 12, SD_Data.sAccHairband);         
         }
         else
         {
-            GO_DataAccHairband[iParam1].SetActive(false);
+            GO_DataAccHairband[iSlot].SetActive(false);
         }
 
         if(SD_Data.sAccNecklace != "none")
         {
-            LoadClothes(GO_DataAccNecklace[iParam1], 13, SD_Data.sAccNecklace);         
+            LoadClothes(GO_DataAccNecklace[iSlot], 13, SD_Data.sAccNecklace);         
         }
         else
         {
-            GO_DataAccNecklace[iParam1].SetActive(false);
+            GO_DataAccNecklace[iSlot].SetActive(false);
         }
 
         if(SD_Data.sAccEarring != "none")
         {
-            LoadClothes(GO_DataAccEarring[iParam1], 14, SD_Data.sAccEarring);        
+            LoadClothes(GO_DataAccEarring[iSlot], 14, SD_Data.sAccEarring);        
         }
         else
         {
-            GO_DataAccEarring[iParam1].SetActive(false);
+            GO_DataAccEarring[iSlot].SetActive(false);
         }
 
         if(SD_Data.sAccBag != "none")
         {
-            LoadClothes(GO_DataAccBag[iParam1], 15, SD_Data.sAccBag);    
+            LoadClothes(GO_DataAccBag[iSlot], 15, SD_Data.sAccBag);    
         }
         else
         {
-            GO_DataAccBag[iParam1].SetActive(false);
+            GO_DataAccBag[iSlot].SetActive(false);
         }
     }
 
@@ -1273,24 +1273,22 @@ public class SaveLoadController : MonoBehaviour
 		GO_Clothes.GetComponent<RectTransform>().sizeDelta = V_ClothesSize;
 		GO_Clothes.transform.localPosition                 = V_ClothesPosition;
 
-		int iData = 'A';
-
 		// The fifth character of the code chooses the folder: "0" means a still sprite under
 		// Images, anything else an animated item under ImagesAni. The folder letter is 'A' plus
 		// the category, so category 2 reads from Images/C/ and category 13 from Images/N/.
 		if (sCode.Substring(4, 1) == "0")
 		{
-			sPath = "Images/" + (char)(iData + iCategory) + "/";
+			sPath = "Images/" + (char)('A' + iCategory) + "/";
 		}
 		else
 		{
-			sPath = "ImagesAni/" + (char)(iData + iCategory) + "/";
+			sPath = "ImagesAni/" + (char)('A' + iCategory) + "/";
 		}
 
 		GO_Clothes.GetComponent<Image>().sprite = Resources.Load<Sprite>(sPath + sCode);
         GO_Clothes.SetActive(true);
 
-		// faceAent + shoes + shirt + neckless
+		// Face adornment, shirt and necklace
 		// The draw order applies to the slot whose preview GO_Clothes belongs to.
 		int iSlot = System.Array.IndexOf(iCategory == 1 ? GO_DataFaceAdorment : iCategory == 5 ? GO_DataShirt : GO_DataAccNecklace, GO_Clothes);
 
