@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The coupon job: the host runs as its own process with http_proxy pointing at the coupon service's stand-in.
+/// Coupons: the host runs as its own process with http_proxy pointing at the coupon service's stand-in.
 /// </summary>
 public class CouponTests
 {

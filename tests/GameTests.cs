@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The game scene's jobs: dress up, drag, delete, reset and quit, settings, tutorial, share, notices.</summary>
+/// <summary>The game scene: dress up, drag, delete, reset and quit, settings, tutorial, share, notices.</summary>
 public class GameTests
 {
     private static string[] Items() =>

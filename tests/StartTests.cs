@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs from start-up to the game scene.</summary>
+/// <summary>From start-up to the game scene.</summary>
 public class StartTests
 {
     [Fact]
